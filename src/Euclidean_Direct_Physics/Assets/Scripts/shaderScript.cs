@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class shaderScript : MonoBehaviour
+{
+	public shaderScript()
+	{
+	}
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+	}
+}
