@@ -49,6 +49,6 @@ public class Camera : Behaviour
 	{
 		var h = MathF.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 		var d = new Vector3((position.x / Screen.width * 2 - 1) * h * Screen.width / Screen.height, (position.y / Screen.height * 2 - 1) * h, 1);
-		return new Ray(transform.position, transform.rotation * d.normalized);
+		return new Ray { origin = transform.position, direction = transform.rotation * d.normalized };
 	}
 }

@@ -9,6 +9,7 @@ public static class Engine
 {
 	public static int exceptions;
 	internal static List<(MonoBehaviour owner, string method, float next, float rate)> invokes = new();
+	static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 
 	// A new start: an empty scene and the engine's settings as Unity starts with them.
 	public static void Reset()
@@ -27,8 +28,8 @@ public static class Engine
 	// Unloads the scene before another one is built.
 	public static void Clear()
 	{
-		foreach (var g in GameObject.scene) g.inScene = false;
 		GameObject.scene.Clear();
+		started.Clear();
 		invokes.Clear();
 		Application.levelToLoad = null;
 	}
@@ -36,11 +37,7 @@ public static class Engine
 	// Keeps an object and its children out of the scene, as a prefab.
 	public static GameObject Prefab(GameObject g)
 	{
-		foreach (var o in g.Tree())
-		{
-			o.inScene = false;
-			GameObject.scene.Remove(o);
-		}
+		foreach (var o in g.Tree()) GameObject.scene.Remove(o);
 		return g;
 	}
 
@@ -50,7 +47,7 @@ public static class Engine
 	static void Run(string method)
 	{
 		foreach (var b in Behaviours())
-			if (b.started && b.enabled && b.gameObject.inScene && b.gameObject.activeInHierarchy) b.Call(method);
+			if (started.Contains(b) && b.enabled && b.gameObject.inScene && b.gameObject.activeInHierarchy) b.Call(method);
 	}
 
 	internal static void Broadcast(string method, object value = null)
@@ -64,9 +61,8 @@ public static class Engine
 		foreach (var a in Input.axes)
 			if (a.Value != 0) Input.held.Add(a.Key);
 		foreach (var b in Behaviours())
-			if (!b.started && b.enabled)
+			if (b.enabled && started.Add(b))
 			{
-				b.started = true;
 				b.Call("Main");
 				b.Call("Start");
 			}

@@ -7,16 +7,12 @@ public struct Vector3
 {
 	public float x, y, z;
 
-	public Vector3(float x, float y, float z)
-	{
-		this.x = x;
-		this.y = y;
-		this.z = z;
-	}
+	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 	public static Vector3 up => new Vector3(0, 1, 0);
 	public static Vector3 left => new Vector3(-1, 0, 0);
 	public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+	internal float this[int i] => i == 0 ? x : i == 1 ? y : z;
 	internal Vector3 normalized => this * (1 / magnitude);
 
 	public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -34,13 +30,7 @@ public struct Quaternion
 {
 	public float x, y, z, w;
 
-	public Quaternion(float x, float y, float z, float w)
-	{
-		this.x = x;
-		this.y = y;
-		this.z = z;
-		this.w = w;
-	}
+	public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
 	public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
@@ -80,13 +70,7 @@ public struct Color
 {
 	public float r, g, b, a;
 
-	public Color(float r, float g, float b, float a = 1)
-	{
-		this.r = r;
-		this.g = g;
-		this.b = b;
-		this.a = a;
-	}
+	public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 	public static Color red => new Color(1, 0, 0);
 	public static Color white => new Color(1, 1, 1);
@@ -98,13 +82,7 @@ public struct Rect
 {
 	public float x, y, width, height;
 
-	public Rect(float x, float y, float width, float height)
-	{
-		this.x = x;
-		this.y = y;
-		this.width = width;
-		this.height = height;
-	}
+	public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
 	internal bool Contains(Vector3 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 	public override string ToString() => $"[{x}, {y}, {width}, {height}]";

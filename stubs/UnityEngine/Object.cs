@@ -10,13 +10,13 @@ public class Object
 {
 	public string name;
 
-	public override string ToString() => name + " (" + GetType().FullName + ")";
+	public override string ToString() => (this is Component c ? c.gameObject.name : name) + " (" + GetType().FullName + ")";
 
 	// A copy of the object with its children and components, in the scene; references inside the copied
 	// hierarchy point at the copies, and each copy has its own material.
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 	{
-		var map = new Dictionary<Object, Object>();
+		var map = new Dictionary<Object, object>();
 		var copy = Copy((GameObject)original, map);
 		foreach (var o in map.Values)
 			for (var t = o.GetType(); t != typeof(Object); t = t.BaseType)
@@ -35,18 +35,11 @@ public class Object
 		return copy;
 	}
 
-	static GameObject Copy(GameObject g, Dictionary<Object, Object> map)
+	static GameObject Copy(GameObject g, Dictionary<Object, object> map)
 	{
-		var copy = (GameObject)g.MemberwiseClone();
-		map[g] = copy;
-		foreach (var c in g.components)
-		{
-			var n = (Component)c.MemberwiseClone();
-			if (n is MonoBehaviour b) b.started = false;
-			map[c] = n;
-		}
+		var copy = (GameObject)(map[g] = g.MemberwiseClone());
+		foreach (var c in g.components) map[c] = c.MemberwiseClone();
 		foreach (var child in g.transform.children) Copy(child.gameObject, map);
-		copy.inScene = true;
 		GameObject.scene.Add(copy);
 		return copy;
 	}
@@ -68,7 +61,7 @@ public class GameObject : Object
 	public Transform transform;
 	public bool activeSelf = true;
 	internal List<Component> components = new List<Component>();
-	internal bool inScene = true;
+	internal bool inScene => scene.Contains(this);
 
 	public GameObject(string name)
 	{
@@ -105,7 +98,6 @@ public class Component : Object
 	public Transform transform => gameObject.transform;
 	public string tag => gameObject.tag;
 	public T GetComponent<T>() => gameObject.GetComponent<T>();
-	public override string ToString() => gameObject.name + " (" + GetType().FullName + ")";
 }
 
 public class Behaviour : Component
@@ -115,8 +107,6 @@ public class Behaviour : Component
 
 public class MonoBehaviour : Behaviour
 {
-	internal bool started;
-
 	public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 		Engine.invokes.Add((this, methodName, Time.time + time, repeatRate));
 
@@ -178,7 +168,6 @@ public class Transform : Component
 
 	public Vector3 eulerAngles => rotation.eulerAngles;
 	public Vector3 up => rotation * Vector3.up;
-	internal Vector3 forward => rotation * new Vector3(0, 0, 1);
 
 	public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation *= Quaternion.Euler(xAngle, yAngle, zAngle);
 	public void Rotate(Vector3 axis, float angle) => localRotation *= Quaternion.AngleAxis(angle, axis);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: a plain physics step. Colliders are boxes from world position and scale;
 // bodies fall, take forces and stop where they would enter another collider; no rotation, bounce or friction.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -45,12 +46,6 @@ public class Collision
 public struct Ray
 {
 	public Vector3 origin, direction;
-
-	public Ray(Vector3 origin, Vector3 direction)
-	{
-		this.origin = origin;
-		this.direction = direction;
-	}
 }
 
 public struct RaycastHit
@@ -67,42 +62,33 @@ public static class Physics
 	static bool Overlap(Vector3 p, Vector3 size, Collider c)
 	{
 		Vector3 d = p - c.transform.position, s = c.transform.lossyScale;
-		return System.Math.Abs(d.x) * 2 < System.Math.Abs(size.x) + System.Math.Abs(s.x)
-			&& System.Math.Abs(d.y) * 2 < System.Math.Abs(size.y) + System.Math.Abs(s.y)
-			&& System.Math.Abs(d.z) * 2 < System.Math.Abs(size.z) + System.Math.Abs(s.z);
+		for (var i = 0; i < 3; i++)
+			if (MathF.Abs(d[i]) * 2 >= MathF.Abs(size[i]) + MathF.Abs(s[i])) return false;
+		return true;
 	}
 
 	// The nearest collider box that the ray meets within the distance.
 	public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 	{
 		hitInfo = new RaycastHit();
-		var best = maxDistance;
 		foreach (var c in Colliders())
 		{
-			Vector3 p = c.transform.position, s = c.transform.lossyScale;
-			float near = 0, far = best;
-			for (var i = 0; i < 3 && near <= far; i++)
+			Vector3 o = ray.origin - c.transform.position, s = c.transform.lossyScale;
+			float near = 0, far = maxDistance;
+			for (var i = 0; i < 3; i++)
 			{
-				float o = i == 0 ? ray.origin.x - p.x : i == 1 ? ray.origin.y - p.y : ray.origin.z - p.z;
-				float d = i == 0 ? ray.direction.x : i == 1 ? ray.direction.y : ray.direction.z;
-				float h = System.Math.Abs(i == 0 ? s.x : i == 1 ? s.y : s.z) / 2;
-				if (d == 0) { if (System.Math.Abs(o) > h) far = -1; continue; }
-				float t1 = (-h - o) / d, t2 = (h - o) / d;
-				near = System.Math.Max(near, System.Math.Min(t1, t2));
-				far = System.Math.Min(far, System.Math.Max(t1, t2));
+				float h = MathF.Abs(s[i]) / 2, t1 = (-h - o[i]) / ray.direction[i], t2 = (h - o[i]) / ray.direction[i];
+				near = MathF.Max(near, MathF.Min(t1, t2));
+				far = MathF.Min(far, MathF.Max(t1, t2));
 			}
-			if (near <= far)
-			{
-				best = near;
-				hitInfo.collider = c;
-			}
+			if (near > far) continue;
+			maxDistance = near;
+			hitInfo.collider = c;
 		}
 		return hitInfo.collider != null;
 	}
 
-	// One step: gravity and forces change the velocity of each free body, which moves unless that would
-	// take it into a collider it did not overlap before; there it stops and both get OnCollisionStay.
-	// Then each trigger gets OnTriggerStay for each collider it overlaps.
+	// A free body moves unless it would enter a collider it did not overlap before: there it stops.
 	internal static void Step(float dt)
 	{
 		if (dt == 0) return;
