@@ -28,6 +28,7 @@ public static class Engine
 	// Unloads the scene before another one is built.
 	public static void Clear()
 	{
+		foreach (var g in GameObject.scene) g.inScene = false;
 		GameObject.scene.Clear();
 		started.Clear();
 		invokes.Clear();
@@ -37,7 +38,11 @@ public static class Engine
 	// Keeps an object and its children out of the scene, as a prefab.
 	public static GameObject Prefab(GameObject g)
 	{
-		foreach (var o in g.Tree()) GameObject.scene.Remove(o);
+		foreach (var o in g.Tree())
+		{
+			o.inScene = false;
+			GameObject.scene.Remove(o);
+		}
 		return g;
 	}
 

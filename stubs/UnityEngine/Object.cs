@@ -40,6 +40,7 @@ public class Object
 		var copy = (GameObject)(map[g] = g.MemberwiseClone());
 		foreach (var c in g.components) map[c] = c.MemberwiseClone();
 		foreach (var child in g.transform.children) Copy(child.gameObject, map);
+		copy.inScene = true;
 		GameObject.scene.Add(copy);
 		return copy;
 	}
@@ -61,7 +62,7 @@ public class GameObject : Object
 	public Transform transform;
 	public bool activeSelf = true;
 	internal List<Component> components = new List<Component>();
-	internal bool inScene => scene.Contains(this);
+	internal bool inScene = true;
 
 	public GameObject(string name)
 	{
