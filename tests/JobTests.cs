@@ -313,13 +313,18 @@ public class MultiplayerTests : Play
 	public void TheOwnPlayerTurnsTiltsWithinSixtyDegreesWalksJumpsAndResizes()
 	{
 		var player = StartServer().transform;
+		Run("Mouse Y=0.5");
+		Assert.Equal(359.5f, Camera.main.transform.localRotation.eulerAngles.x, 0.1f);
 		Run("Mouse X=90, Mouse Y=100");
 		Assert.Equal(90, player.eulerAngles.y, 0.1f);
 		Assert.Equal(300, Camera.main.transform.localRotation.eulerAngles.x, 0.1f);
 		var x = player.position.x;
 		Run("Vertical=1, Space, Y");
 		Assert.Equal(x + 0.14f, player.position.x, 0.01f);
-		Assert.True(player.GetComponent<Rigidbody>().velocity.y > 0);
+		var rise = player.GetComponent<Rigidbody>().velocity.y;
+		Assert.True(rise > 0);
+		Run("Space");
+		Assert.True(player.GetComponent<Rigidbody>().velocity.y < rise);
 		Assert.Equal(1.01f, player.localScale.x, 0.001f);
 		Run("H", "H");
 		Assert.Equal(0.99f, player.localScale.x, 0.001f);

@@ -6,7 +6,7 @@ public class playerMovement :MonoBehaviour {
 	public float mouseSensitivity = 1.0f; 
 	public GameObject thisCamera; 
  
-	public int verticalRotation = 0; 
+	public float verticalRotation = 0; 
 	public float upDownRange = 60.0f; 
 	public int jumpForce = 200; 
 
@@ -33,8 +33,8 @@ public class playerMovement :MonoBehaviour {
 var mouseMovement = Input.GetAxis("Mouse X") * mouseSensitivity;
         transform.Rotate(0, mouseMovement, 0);
   
-        verticalRotation = (int)(verticalRotation - Input.GetAxis("Mouse Y") * mouseSensitivity); 
-        verticalRotation = (int)Mathf.Clamp(verticalRotation, -upDownRange, upDownRange); 
+        verticalRotation = verticalRotation - Input.GetAxis("Mouse Y") * mouseSensitivity; 
+        verticalRotation = Mathf.Clamp(verticalRotation, -upDownRange, upDownRange); 
         Camera.main.transform.localRotation = Quaternion.Euler (verticalRotation, 0, 0);
   
         CharacterController controller = GetComponent<CharacterController>();
@@ -44,7 +44,7 @@ var mouseMovement = Input.GetAxis("Mouse X") * mouseSensitivity;
   		speedVector = transform.rotation * speedVector;
   
   		controller.SimpleMove(speedVector);
-		if(Input.GetKey(KeyCode.Space)) {
+		if(Input.GetKeyDown(KeyCode.Space)) {
 		GetComponent<Rigidbody>().AddForce(Vector3.up * jumpForce);
 		}
 }
