@@ -7,10 +7,6 @@ public class placedObjectScript : MonoBehaviour
 {
 	public Color currentColor;
 
-	public placedObjectScript()
-	{
-	}
-
 	public virtual void Start()
 	{
 	}
@@ -19,7 +15,7 @@ public class placedObjectScript : MonoBehaviour
 	{
 		this.currentColor = this.gameObject.GetComponent<Renderer>().material.color;
 		this.gameObject.GetComponent<Renderer>().material.color = this.currentColor;
-		if (!(this.transform.position.y >= 0))
+		if (this.transform.position.y < 0)
 		{
 			UnityEngine.Object.Destroy(this.gameObject);
 		}

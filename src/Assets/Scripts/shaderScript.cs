@@ -5,10 +5,6 @@ using UnityEngine;
 [Serializable]
 public class shaderScript : MonoBehaviour
 {
-	public shaderScript()
-	{
-	}
-
 	public virtual void Start()
 	{
 	}

@@ -9,11 +9,6 @@ public class spawnScript : MonoBehaviour
 	public GameObject spawnArea;
 	public float spawnRate = 0.1f;
 
-	public spawnScript()
-	{
-		this.spawnRate = 0.1f;
-	}
-
 	public virtual void Start()
 	{
 		this.InvokeRepeating("spawnCube", 0f, this.spawnRate);
@@ -27,7 +22,7 @@ public class spawnScript : MonoBehaviour
 	{
 		Vector3 position = this.spawnArea.transform.position;
 		position += new Vector3(UnityEngine.Random.Range(-20f, 20f), 0f, UnityEngine.Random.Range(-10f, 10f));
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.cubePrefab, position, Quaternion.identity);
-		gameObject.GetComponent<Renderer>().material.color = Color.green;
+		GameObject cube = (GameObject)UnityEngine.Object.Instantiate(this.cubePrefab, position, Quaternion.identity);
+		cube.GetComponent<Renderer>().material.color = Color.green;
 	}
 }
