@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class playerBehaviours :MonoBehaviour {
-	public object playerPos;
+	public Vector3 playerPos;
 	
 	public virtual void Start () {
 	

@@ -23,7 +23,7 @@ public class pauseScript :MonoBehaviour {
  public virtual void Update () {
  
  	var textBox = GameObject.Find("Text 1");
- 	textBox.GetComponent<Text>().text =("Time Scale : " + scale) + "";
+ 	textBox.GetComponent<Text>().text = "Time Scale : " + scale;
  	if(Input.GetButton ("Scale Time")){
  	Debug.Log("Scale Time Axis : " + Input.GetAxis ("Scale Time"));
  	Time.timeScale += Input.GetAxis ("Scale Time");

@@ -41,9 +41,9 @@ public class placeCube :MonoBehaviour {
    cylinderMesh = cylinder.GetComponent<MeshFilter>().sharedMesh;
 	}
 	
-public virtual void OnTriggerStay( Collider cil ){
-Debug.Log(cil);
-collidedObject = cil.gameObject;
+public virtual void OnTriggerStay( Collider col ){
+Debug.Log(col);
+collidedObject = col.gameObject;
 }
 
 	
@@ -139,7 +139,7 @@ collidedObject = cil.gameObject;
 		}
 			}
 		}
-	public virtual void stickyBlock(GameObject block, GameObject col, object netID){
+	public virtual void stickyBlock(GameObject block, GameObject col, NetworkViewID netID){
 			block.gameObject.AddComponent<FixedJoint>();
 			block.gameObject.GetComponent<FixedJoint>().connectedBody = col.GetComponent<Rigidbody>();
 			block.transform.parent = col.transform;
